@@ -1,0 +1,7 @@
+/// <summary>
+/// A skin identified by its ID alone.
+/// </summary>
+public class SkinData
+{
+    public int SkinID { get; set; }
+}
