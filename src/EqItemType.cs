@@ -1,0 +1,6 @@
+public enum EqItemType
+{
+    Weapon,
+    Gun,
+    Crystal
+}

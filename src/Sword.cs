@@ -1,0 +1,4 @@
+public class Sword : WeaponBase
+{
+    public float Damage;
+}

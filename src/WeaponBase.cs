@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WeaponBase : MonoBehaviour
+{
+    public PlayerLogicManager Owner;
+}
