@@ -42,7 +42,7 @@ public class ControllerSkill : MonoBehaviour
         list.ClearList(true);
         float posY = 0f;
         int point = 0;
-        for (int row = 0; row < names.Length; row++)
+        for (int row = 0; row < (names.Length + 1) / 2; row++)
         {
             // For blades, positions 0 and 2 swap. With line 289 the display order becomes 2, 1, 0,
             // 3, 4 and so on.

@@ -2,6 +2,7 @@
 // for this project: only what the game's scripts call. A child's position is its parent's position
 // plus its localPosition; rotation is kept in world space.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -29,7 +30,8 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Repeat(this, methodName, time, repeatRate);
     }
 
-    public class Transform : Component
+    /// <summary>Enumerates its children, as in Unity.</summary>
+    public class Transform : Component, IEnumerable
     {
         Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -56,6 +58,8 @@ namespace UnityEngine
                 position = keep;
             }
         }
+
+        public IEnumerator GetEnumerator() => children.GetEnumerator();
 
         public Vector3 forward => rotation * Vector3.forward;
 

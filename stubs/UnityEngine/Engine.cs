@@ -50,16 +50,16 @@ namespace UnityEngine
             {
                 GameObject[] now = doomed.ToArray();
                 doomed.Clear();
-                foreach (GameObject o in now) Kill(o);
+                foreach (GameObject o in now) Kill(o, true);
             }
         }
 
-        static void Kill(GameObject o)
+        static void Kill(GameObject o, bool root)
         {
             if (o.destroyed) return;
-            foreach (Transform child in o.transform.children.ToArray()) Kill(child.gameObject);
+            foreach (Transform child in o.transform.children.ToArray()) Kill(child.gameObject, false);
             foreach (Component c in o.components.ToArray()) Call(c, "OnDestroy");
-            o.transform.parent = null;
+            if (root) o.transform.parent = null;
             o.destroyed = true;
             o.components.ForEach(c => c.destroyed = true);
             objects.Remove(o);
