@@ -103,7 +103,7 @@ public static class Program
         Console.WriteLine($"shown again; Yes at frame 10 asked to quit, and the frame loop ended after frame {frames}");
     }
 
-    static IEnumerable<BuyItemEvent> Items(UIScrollList list)
+    public static IEnumerable<BuyItemEvent> Items(UIScrollList list)
     {
         for (int row = 0; row < list.Count; row++)
             foreach (Transform item in list.GetItem(row).transform)
