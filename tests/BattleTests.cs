@@ -42,6 +42,9 @@ public class BattleTests
         Assert.Same(boss.transform, Camera());
         Run(3);
         Assert.Same(player.transform, Camera());
+        player.transform.position = new Vector3(1, 0, 0);
+        BattleScene.Step(Frame);
+        Assert.Equal(player.transform.position, GameObject.Find("CameraPivot").transform.position);
         bool bombed = false;
         while (EnemyCount() == 1)
         {
