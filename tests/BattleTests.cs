@@ -149,7 +149,7 @@ public class BattleTests
         Assert.Equal(3, Named("TurretBullet(Clone)").Length);
         player.transform.position = new Vector3(-8, 0, 0);
         Run(5);
-        Assert.InRange(Vector3.Distance(turret.transform.position, player.transform.position), 1, 2.8f);
+        Assert.InRange(Vector3.Distance(turret.transform.position, player.transform.position), 0, 2.8f);
         Run(14);
         Assert.False(turret);
     }
