@@ -26,6 +26,16 @@ public static class BattleScene
         return logic;
     }
 
+    public static EnemyManager Enemies()
+    {
+        return GameObject.Find("EnemyManager").GetComponent<EnemyManager>();
+    }
+
+    public static FollowTransform CameraPivot()
+    {
+        return GameObject.Find("CameraPivot").GetComponent<FollowTransform>();
+    }
+
     /// <summary>One frame, then the player's trigger contacts: enter, stay and exit by distance.</summary>
     public static void Step(float seconds)
     {
@@ -67,7 +77,7 @@ public static class BattleScene
         var spider = Spider("zibaozhizhu", at);
         spider._idleDistance = idleDistance;
         spider.damage = 34;
-        GameObject.Find("EnemyManager").GetComponent<EnemyManager>()._curentEnemyCount++;
+        Enemies()._curentEnemyCount++;
         return spider;
     }
 
@@ -90,8 +100,8 @@ public static class BattleScene
         var clips = boss.GetComponent<Animation>().clipLength;
         clips["birth"] = 3;
         clips["die"] = 1.5f;
-        GameObject.Find("EnemyManager").GetComponent<EnemyManager>()._curentEnemyCount++;
-        GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform = boss.transform;
+        Enemies()._curentEnemyCount++;
+        CameraPivot().targetTransform = boss.transform;
         return boss;
     }
 

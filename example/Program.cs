@@ -221,8 +221,8 @@ public static class Program
                 Console.WriteLine($"{Time.timeSinceLevelLoad,6:0.00}s + {o.name} at {o.transform.position}");
             foreach (GameObject o in seen.Where(o => !o && o.transform.parent is null)) Console.WriteLine($"{Time.timeSinceLevelLoad,6:0.00}s - {o.name}");
             seen.RemoveWhere(o => !o);
-            string state = $"player HP {player.HitPoint}, speed {player.speed}, shoot speed {player.shootspeed}, enemies {GameObject.Find("EnemyManager").GetComponent<EnemyManager>()._curentEnemyCount}, "
-                + $"camera on {GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform.name}, timeScale {Time.timeScale}" + (boss != null ? $", boss {boss._enemyState}" : "");
+            string state = $"player HP {player.HitPoint}, speed {player.speed}, shoot speed {player.shootspeed}, enemies {BattleScene.Enemies()._curentEnemyCount}, "
+                + $"camera on {BattleScene.CameraPivot().targetTransform.name}, timeScale {Time.timeScale}" + (boss != null ? $", boss {boss._enemyState}" : "");
             if (state != last) Console.WriteLine($"{Time.timeSinceLevelLoad,6:0.00}s {last = state}");
         }
     }

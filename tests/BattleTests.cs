@@ -24,12 +24,12 @@ public class BattleTests
 
     static Transform Camera()
     {
-        return GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform;
+        return BattleScene.CameraPivot().targetTransform;
     }
 
     static int EnemyCount()
     {
-        return GameObject.Find("EnemyManager").GetComponent<EnemyManager>()._curentEnemyCount;
+        return BattleScene.Enemies()._curentEnemyCount;
     }
 
     [Fact]
@@ -44,7 +44,7 @@ public class BattleTests
         Assert.Same(player.transform, Camera());
         player.transform.position = new Vector3(1, 0, 0);
         BattleScene.Step(Frame);
-        Assert.Equal(player.transform.position, GameObject.Find("CameraPivot").transform.position);
+        Assert.Equal(player.transform.position, BattleScene.CameraPivot().transform.position);
         bool bombed = false;
         while (EnemyCount() == 1)
         {
