@@ -6,6 +6,7 @@ public class zhaozehezi : MonoBehaviour {
 	public GameObject jiashu;
 	public GameObject jiansueffect;
 	float aTOa = 1f;
+	bool slowed;
 	
 	void Update () {
 		
@@ -24,20 +25,28 @@ public class zhaozehezi : MonoBehaviour {
 			}
 		}
 		
-		// The slow holds while the effect exists: 2.5 for both speeds, otherwise 5, written every
-		// frame.
+		// The slow holds while the effect exists: 2.5 for both speeds, written every frame; once it
+		// is gone, both go back to 5 a single time, so another zone's slow is left alone.
 		if(jiansueffect != null)
 		{
 			pll.shootspeed = 2.5f;
 			pll.speed = 2.5f;
-		}else{
+			slowed = true;
+		}else if(slowed){
 			pll.speed = 5;
 			pll.shootspeed = 5;
+			slowed = false;
 		}
 
 	}
 	
+	// A zone that goes while its slow is on takes the slow with it.
 	void OnDestroy(){
+		if(jiansueffect){
+			Destroy(jiansueffect);
+			pll.speed = 5;
+			pll.shootspeed = 5;
+		}
 		pll = null;
 	}
 	

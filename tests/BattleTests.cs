@@ -190,6 +190,12 @@ public class BattleTests
         Run(0.1f);
         Assert.False(swamp.jiansueffect);
         Assert.Equal(5f, player.speed);
+        player.transform.position = swamp.transform.position;
+        Run(0.1f);
+        Object.Destroy(swamp.gameObject);
+        Run(0.1f);
+        Assert.Equal((5f, 5f), (player.speed, player.shootspeed));
+        Assert.Empty(Named("SlowEffect(Clone)"));
     }
 
     [Fact]
