@@ -258,8 +258,9 @@ public class ZibaozhizuAction : EnemyController {
 													
 						GameObject skill11 = Instantiate(this.skillEffect11,this.spwanbomb.position,ThisTransform.rotation) as GameObject;
 						_enemyAction = ACTION_SKILL2_02;
+					}else{
+						ChangeState(EnemyStatic.EState.IDLE,ACTION_IDLE);
 					}
-					ChangeState(EnemyStatic.EState.IDLE,ACTION_IDLE);
 				}
 				break;
 			case EnemyStatic.EState.ATTACK:

@@ -73,7 +73,8 @@ public class BattleTests
         float first = Time.timeSinceLevelLoad;
         while (Named("zibaozhizhu(Clone)").Length > 0) BattleScene.Step(Frame);
         while (EnemyCount() == 1) BattleScene.Step(Frame);
-        Assert.InRange(Time.timeSinceLevelLoad - first, wait, wait + 1.5f);
+        // The summon waits for the boss's current action: at most skill 2's two 1 s clips.
+        Assert.InRange(Time.timeSinceLevelLoad - first, wait, wait + 2.1f);
     }
 
     [Fact]
