@@ -111,7 +111,7 @@ public class FuYouPao : MonoBehaviour {
 		
 		if(canMoveStay)
 		{
-			hisTransform.Translate(faceTo.normalized*Time.deltaTime*0.4f);
+			hisTransform.position += (faceTo - hisTransform.position).normalized*Time.deltaTime*0.4f;
 		}
 	}
 	
