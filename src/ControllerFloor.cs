@@ -17,8 +17,8 @@ public class ControllerFloor : MonoBehaviour
     int index;
 
     /// <summary>
-    /// index is the list position to show next: 0, then 1 if a gun was added, then 2 if a crystal
-    /// was added, then back to 0.
+    /// index is the list position to show next: 0, then 1 if a gun was added, then the crystal's
+    /// position (2 after a gun, else 1) if a crystal was added, then back to 0.
     /// </summary>
     void ScrollRecomm()
     {
@@ -41,7 +41,7 @@ public class ControllerFloor : MonoBehaviour
             }
             return;
         }
-        if (hascrystal && index == 2)
+        if (hascrystal && index >= 1)
         {
             list.ScrollToItem(index, 3f);
             index = 0;
