@@ -159,7 +159,7 @@ public class BattleTests
     public void TurretWithNoTargetDrifts()
     {
         Battle();
-        FuYouPao turret = BattleScene.Turret(new Vector3(2, 0, 0));
+        FuYouPao turret = BattleScene.Turret(new Vector3(2, 0, 1));
         Run(4.9f);
         Vector3 before = turret.transform.position;
         Assert.Empty(Named("TurretBullet(Clone)"));
