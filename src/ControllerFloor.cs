@@ -60,42 +60,42 @@ public class ControllerFloor : MonoBehaviour
             gate = gate + 10;
         }
         list.ClearList(true);
-        WeaponData a = ShopData.Instance.GetRecommWeapon(gate);
+        WeaponData weapon = ShopData.Instance.GetRecommWeapon(gate);
         // An ID of 0 or less means this gate has no recommended weapon, and no entry is added.
-        if (a.ID > 0)
+        if (weapon.ID > 0)
         {
 
             GameObject obj = new GameObject("GateContainer");
             obj.AddComponent("UIListItemContainer");
-            GameObject btnPrefab = (GameObject)Instantiate(itemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            BuyItemEvent upgradeItem = btnPrefab.GetComponent<BuyItemEvent>();
+            GameObject item = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+            BuyItemEvent upgradeItem = item.GetComponent<BuyItemEvent>();
             upgradeItem.LblTitle.Text = Language.Get("RECOMMEND");
-            upgradeItem.ItemName.Text = Language.Get(a.Name);
-            upgradeItem.textHandler.SetOneTextIndex(a.Name);
-            upgradeItem.IndexName = a.Name;
-            upgradeItem.LblDamageNum.Text = a.BaseDamage.ToString();
+            upgradeItem.ItemName.Text = Language.Get(weapon.Name);
+            upgradeItem.textHandler.SetOneTextIndex(weapon.Name);
+            upgradeItem.IndexName = weapon.Name;
+            upgradeItem.LblDamageNum.Text = weapon.BaseDamage.ToString();
             upgradeItem.LblDamage.Text = "ATK : ";
             // A coin price of 0 means the item is sold for stones, so the stone price and stone
             // icon are shown.
-            if (a.CoinPrice == 0)
+            if (weapon.CoinPrice == 0)
             {
-                upgradeItem.ItemPrice.Text = a.StonePrice.ToString();
+                upgradeItem.ItemPrice.Text = weapon.StonePrice.ToString();
                 upgradeItem.ImgStone.gameObject.SetActive(true);
                 upgradeItem.ImgMoney.gameObject.SetActive(false);
             }
             else
             {
-                upgradeItem.ItemPrice.Text = a.CoinPrice.ToString();
+                upgradeItem.ItemPrice.Text = weapon.CoinPrice.ToString();
                 upgradeItem.ImgStone.gameObject.SetActive(false);
                 upgradeItem.ImgMoney.gameObject.SetActive(true);
             }
             upgradeItem.ItemType = EqItemType.Weapon;
             upgradeItem.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Weapons/" + upgradeItem.IndexName) as Texture;//路径
-            btnPrefab.name = a.ID.ToString();
-            upgradeItem.btnBuy.data = a.WeaponType;
-            btnPrefab.transform.parent = obj.transform;
+            item.name = weapon.ID.ToString();
+            upgradeItem.btnBuy.data = weapon.WeaponType;
+            item.transform.parent = obj.transform;
             // Owned items stay listed but lose their buy button.
-            if (a.IsMine)
+            if (weapon.IsMine)
             {
                 upgradeItem.btnBuy.gameObject.SetActive(false);
             }
@@ -110,38 +110,38 @@ public class ControllerFloor : MonoBehaviour
         {
             gate = gate + 10;
         }
-        WeaponData a = ShopData.Instance.GetRecommGun(gate);
-        if (a.ID > 0)
+        WeaponData gun = ShopData.Instance.GetRecommGun(gate);
+        if (gun.ID > 0)
         {
             hasgun = true;
             GameObject obj = new GameObject("GateContainer");
             obj.AddComponent("UIListItemContainer");
-            GameObject btnPrefab = (GameObject)Instantiate(itemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            BuyItemEvent upgradeItem = btnPrefab.GetComponent<BuyItemEvent>();
+            GameObject item = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+            BuyItemEvent upgradeItem = item.GetComponent<BuyItemEvent>();
             upgradeItem.LblTitle.Text = Language.Get("RECOMMEND");
-            upgradeItem.ItemName.Text = Language.Get(a.Name);
-            upgradeItem.textHandler.SetOneTextIndex(a.Name);
-            upgradeItem.IndexName = a.Name;
-            upgradeItem.LblDamageNum.Text = a.BaseDamage.ToString();
+            upgradeItem.ItemName.Text = Language.Get(gun.Name);
+            upgradeItem.textHandler.SetOneTextIndex(gun.Name);
+            upgradeItem.IndexName = gun.Name;
+            upgradeItem.LblDamageNum.Text = gun.BaseDamage.ToString();
             upgradeItem.LblDamage.Text = "ATK: ";
-            if (a.CoinPrice == 0)
+            if (gun.CoinPrice == 0)
             {
-                upgradeItem.ItemPrice.Text = a.StonePrice.ToString();
+                upgradeItem.ItemPrice.Text = gun.StonePrice.ToString();
                 upgradeItem.ImgStone.gameObject.SetActive(true);
                 upgradeItem.ImgMoney.gameObject.SetActive(false);
             }
             else
             {
-                upgradeItem.ItemPrice.Text = a.CoinPrice.ToString();
+                upgradeItem.ItemPrice.Text = gun.CoinPrice.ToString();
                 upgradeItem.ImgStone.gameObject.SetActive(false);
                 upgradeItem.ImgMoney.gameObject.SetActive(true);
             }
             upgradeItem.ItemType = EqItemType.Gun;
             upgradeItem.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Guns/" + upgradeItem.IndexName) as Texture;//路径
-            btnPrefab.name = a.ID.ToString();
-            upgradeItem.btnBuy.data = a.WeaponType;
-            btnPrefab.transform.parent = obj.transform;
-            if (a.IsMine)
+            item.name = gun.ID.ToString();
+            upgradeItem.btnBuy.data = gun.WeaponType;
+            item.transform.parent = obj.transform;
+            if (gun.IsMine)
             {
                 upgradeItem.btnBuy.gameObject.SetActive(false);
             }
@@ -186,8 +186,8 @@ public class ControllerFloor : MonoBehaviour
     {
         GameObject obj = new GameObject("GateContainer");
         obj.AddComponent("UIListItemContainer");
-        GameObject btnPrefab = (GameObject)Instantiate(itemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-        BuyItemEvent upgradeItem = btnPrefab.GetComponent<BuyItemEvent>();
+        GameObject item = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+        BuyItemEvent upgradeItem = item.GetComponent<BuyItemEvent>();
         upgradeItem.LblTitle.Text = Language.Get("RECOMMEND");
         upgradeItem.ItemName.Text = Language.Get(aname);
         upgradeItem.textHandler.SetOneTextIndex(aname);
@@ -198,10 +198,10 @@ public class ControllerFloor : MonoBehaviour
         upgradeItem.ImgMoney.gameObject.SetActive(false);
         upgradeItem.ItemType = EqItemType.Crystal;
         upgradeItem.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Accessory/" + id) as Texture;//路径
-        btnPrefab.name = id;
+        item.name = id;
         upgradeItem.btnBuy.data = "0";
         upgradeItem.accessoryType = 0;
-        btnPrefab.transform.parent = obj.transform;
+        item.transform.parent = obj.transform;
         // The buy button is hidden only when exactly one owned crystal has this ID.
         if(ShopData.Instance.GetMyCrystalList().Where(c => c.CrystalID == int.Parse(id)).Count() == 1)
         {
@@ -212,13 +212,12 @@ public class ControllerFloor : MonoBehaviour
     }
 
     /// <summary>
-    /// gate is passed on as scene and last as gate. The weapon loader clears the list, so this
-    /// order is required.
+    /// The weapon loader clears the list, so this order is required.
     /// </summary>
-    internal void LoadGoodItem(int gate,int last)
+    internal void LoadGoodItem(int scene,int gate)
     {
-       LoadGoodWeapon(gate,last);
-       LoadGoodGun(gate,last);
-       LoadGoodCrystal(gate,last);
+       LoadGoodWeapon(scene,gate);
+       LoadGoodGun(scene,gate);
+       LoadGoodCrystal(scene,gate);
     }
 }
