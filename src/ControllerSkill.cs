@@ -18,15 +18,15 @@ public class ControllerSkill : MonoBehaviour
     public BuyItemEvent CurrentSkill;
 
     /// <summary>
-    /// wid and wl run in parallel: an owned skill's ID and its level share an index.
+    /// skillIds and skillLevels run in parallel: an owned skill's ID and its level share an index.
     /// </summary>
-    private ArrayList wid = new ArrayList();
-    private ArrayList wl = new ArrayList();
+    private ArrayList skillIds = new ArrayList();
+    private ArrayList skillLevels = new ArrayList();
 
     void Start()
     {
-        // Must run before the lists are built, since SetItemList reads wid and wl.
-        ShopData.Instance.GetMySkillList(out wid, out wl);
+        // Must run before the lists are built, since SetItemList reads skillIds and skillLevels.
+        ShopData.Instance.GetMySkillList(out skillIds, out skillLevels);
         SetItemList(WeaponType.Sword, listSword);
         SetItemList(WeaponType.Glove, listGlove);
         SetItemList(WeaponType.Blade, listBlade);
@@ -44,8 +44,8 @@ public class ControllerSkill : MonoBehaviour
         int point = 0;
         for (int row = 0; row < (names.Length + 1) / 2; row++)
         {
-            // For blades, positions 0 and 2 swap. With line 289 the display order becomes 2, 1, 0,
-            // 3, 4 and so on.
+            // For blades, positions 0 and 2 swap. With the swap back at the end of the column loop
+            // the display order becomes 2, 1, 0, 3, 4 and so on.
             point = RePointBlade(type, point);
             GameObject container = new GameObject("BtnContainer");
             container.AddComponent("UIListItemContainer");
@@ -70,9 +70,9 @@ public class ControllerSkill : MonoBehaviour
                 string level = "1";
                 item.transform.parent = container.transform;
                 BuyItemEvent skillItem = item.GetComponent<BuyItemEvent>();
-                if (wid.Contains(ids[point]))
+                if (skillIds.Contains(ids[point]))
                 {
-                    level = wl[wid.IndexOf(ids[point])].ToString();
+                    level = skillLevels[skillIds.IndexOf(ids[point])].ToString();
                 }
                 skillItem.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Skills/" + names[point]) as Texture;
                 // Level is compared as text, and "5" is the maximum.

@@ -87,14 +87,14 @@ public class ShopData
     /// <summary>
     /// The IDs, as text, and the levels of the skills that the player has raised.
     /// </summary>
-    public void GetMySkillList(out ArrayList wid, out ArrayList wl)
+    public void GetMySkillList(out ArrayList skillIds, out ArrayList skillLevels)
     {
-        wid = new ArrayList();
-        wl = new ArrayList();
+        skillIds = new ArrayList();
+        skillLevels = new ArrayList();
         foreach (SkillData skill in skills.Where(s => s.Level == 1 && PlayerPrefs.HasKey("Skill_" + s.ID)))
         {
-            wid.Add(skill.ID.ToString());
-            wl.Add(PlayerPrefs.GetInt("Skill_" + skill.ID));
+            skillIds.Add(skill.ID.ToString());
+            skillLevels.Add(PlayerPrefs.GetInt("Skill_" + skill.ID));
         }
     }
 
