@@ -11,7 +11,7 @@ public class FuYouPao : MonoBehaviour {
 	public Animation fuyoupaoAni;
 	public GameObject shootBullt;
 	public GameObject shootFire;
-	private GameObject[] enemys;
+	private GameObject[] enemies;
 	
 	void Start() {
 		ply = PlayerLogicManager.Instance();
@@ -41,18 +41,18 @@ public class FuYouPao : MonoBehaviour {
 			if(target)
 			{
 				canMoveStay = false;
-				hisTransform.LookAt(target.position+new Vector3(0,1,0));
+				hisTransform.LookAt(target.position+Vector3.up);
 				fuyoupaoAni.Play("attack");
-				GameObject shootFires = Instantiate(shootFire,hisTransform.position + hisTransform.forward*0.4f,hisTransform.rotation) as GameObject;
-				Destroy(shootFires,0.5f);
-				GameObject shootBulltm = Instantiate(shootBullt,hisTransform.position + hisTransform.forward*0.4f,hisTransform.rotation) as GameObject;
+				GameObject fire = Instantiate(shootFire,hisTransform.position + hisTransform.forward*0.4f,hisTransform.rotation) as GameObject;
+				Destroy(fire,0.5f);
+				GameObject bullet = Instantiate(shootBullt,hisTransform.position + hisTransform.forward*0.4f,hisTransform.rotation) as GameObject;
 		
-				Sword atker=shootBulltm.GetComponentInChildren<Sword>();
+				Sword atker=bullet.GetComponentInChildren<Sword>();
 				// Bullet damage is 20% of player damage, so 500 gives 100.
 				atker.Damage = ply.PlayerDamage * 0.2f; 
 			
 
-				Destroy(shootBulltm,1.2f);
+				Destroy(bullet,1.2f);
 				restTime = 0.5f;
 			}
 			else
@@ -65,7 +65,7 @@ public class FuYouPao : MonoBehaviour {
 				{
 					// Integer Random.Range returns 0 to 29, so each branch has a one-in-three
 					// chance.
-					float randomNumber = Random.Range(0,30);
+					int randomNumber = Random.Range(0,30);
 					if(randomNumber < 10)
 					{
 						faceTo = new Vector3(2*ply.ThisTransform.position.x - hisTransform.position.x,hisTransform.position.y,hisTransform.position.z);
@@ -104,7 +104,7 @@ public class FuYouPao : MonoBehaviour {
 		}
 		if(FuCanMove == true)
 		{
-			hisTransform.LookAt(ply.ThisTransform.position+new Vector3(0,1,0));
+			hisTransform.LookAt(ply.ThisTransform.position+Vector3.up);
 			fuyoupaoAni.Play("run");
 			hisTransform.Translate(Vector3.forward*Time.deltaTime*4);
 		}
@@ -125,12 +125,12 @@ public class FuYouPao : MonoBehaviour {
 		// Only enemies within 10 units count; on equal distance the later one found wins.
 		float tmpMinDistance = 10f;
 		GameObject tmpEnemy = null;
-		enemys = GameObject.FindGameObjectsWithTag("Enemy");
-		Vector3 playerVec = hisTransform.position;
+		enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		Vector3 myPosition = hisTransform.position;
 
-		foreach(GameObject go in enemys)
+		foreach(GameObject go in enemies)
 		{
-			float tmpDistance = Vector3.Distance(playerVec,go.transform.position);
+			float tmpDistance = Vector3.Distance(myPosition,go.transform.position);
 			if(tmpDistance <= tmpMinDistance)
 			{
 				tmpEnemy = go;
