@@ -24,7 +24,7 @@ public class ZibaozhizuAction : EnemyController {
 	float zibaoTime = 0.17f;
 	float zibaoTimeb = 0.6f;
 	float zibaoTimec = 4f;
-	Vector3[] spwanV3={new Vector3(1f,0.2f,1f),new Vector3(1f,0.2f,-1f),new Vector3(-1f,0.2f,1f),new Vector3(-1f,0.2f,-1f)};
+	Vector3[] spawnOffsets={new Vector3(1f,0.2f,1f),new Vector3(1f,0.2f,-1f),new Vector3(-1f,0.2f,1f),new Vector3(-1f,0.2f,-1f)};
 	
 	public Transform spwanbomb;
 	public GameObject skillEffect11;
@@ -76,8 +76,8 @@ public class ZibaozhizuAction : EnemyController {
 		if(canZIBAO){
 			Time.timeScale = 0.3f;
 
-			GameObject thisEnemyController = GameObject.Find( "CameraPivot" );
-			thisEnemyController.GetComponent<FollowTransform>().targetTransform = this.ThisTransform;
+			GameObject cameraPivot = GameObject.Find( "CameraPivot" );
+			cameraPivot.GetComponent<FollowTransform>().targetTransform = this.ThisTransform;
 
 			canZIBAO = false;
 		}
@@ -100,8 +100,8 @@ public class ZibaozhizuAction : EnemyController {
 			// Once the birth animation ends, the camera goes back to the player.
 			case EnemyStatic.EState.BIRTH:
 				if(!AniIsPlaying(ACTION_BIRTH)){
-					GameObject thisEnemyController= GameObject.Find( "CameraPivot" );
-					thisEnemyController.GetComponent<FollowTransform>().targetTransform = this._player.ThisTransform;
+					GameObject cameraPivot= GameObject.Find( "CameraPivot" );
+					cameraPivot.GetComponent<FollowTransform>().targetTransform = this._player.ThisTransform;
 					
 					ChangeState(EnemyStatic.EState.IDLE,ACTION_IDLE);
 				}
@@ -121,12 +121,12 @@ public class ZibaozhizuAction : EnemyController {
 							ChangeState(EnemyStatic.EState.SKILL,_enemyAction);
 
 
-							// Four bombers spawn at the corner offsets in spwanV3 and are added to
+							// Four bombers spawn at the corner offsets in spawnOffsets and are added to
 							// the enemy count.
 							for(int i = 0 ; i < 4 ; i++)
 							{
-								GameObject spwanbomb = Instantiate(Resources.Load("Enemy/zibaozhizhu"),ThisTransform.position + spwanV3[i],Quaternion.identity) as GameObject;
-								EnemyController bomb = spwanbomb.GetComponent<EnemyController>();
+								GameObject summon = Instantiate(Resources.Load("Enemy/zibaozhizhu"),ThisTransform.position + spawnOffsets[i],Quaternion.identity) as GameObject;
+								EnemyController bomb = summon.GetComponent<EnemyController>();
 								// An idle range of 1000 makes the summons chase at once.
 								bomb._idleDistance = 1000f;
 								bomb._myType = EnemyStatic.EnemyType.NORMAL;
@@ -188,8 +188,8 @@ public class ZibaozhizuAction : EnemyController {
 
 					for(int i = 0 ; i < 4 ; i++)
 					{
-						GameObject spwanbomb = Instantiate(Resources.Load("Enemy/zibaozhizhu"),ThisTransform.position + spwanV3[i],Quaternion.identity) as GameObject;
-						EnemyController bomb = spwanbomb.GetComponent<EnemyController>();
+						GameObject summon = Instantiate(Resources.Load("Enemy/zibaozhizhu"),ThisTransform.position + spawnOffsets[i],Quaternion.identity) as GameObject;
+						EnemyController bomb = summon.GetComponent<EnemyController>();
 						bomb._idleDistance = 1000f;
 						bomb._myType = EnemyStatic.EnemyType.NORMAL;
 						bomb._hitPoint = bomb._hitPointMax = 1125;
@@ -256,7 +256,7 @@ public class ZibaozhizuAction : EnemyController {
 					if(_enemyAction == ACTION_SKILL2_01){
 						ChangeState(EnemyStatic.EState.SKILL,ACTION_SKILL2_02);
 													
-						GameObject skill11 = Instantiate(this.skillEffect11,this.spwanbomb.position,ThisTransform.rotation) as GameObject;
+						Instantiate(this.skillEffect11,this.spwanbomb.position,ThisTransform.rotation);
 						_enemyAction = ACTION_SKILL2_02;
 					}else{
 						ChangeState(EnemyStatic.EState.IDLE,ACTION_IDLE);
@@ -284,8 +284,8 @@ public class ZibaozhizuAction : EnemyController {
 					// Setting 2 starts the zibaoTimec countdown above.
 					zibaoTimec =2f;
 					zibaoTimeb = 10000f;
-					GameObject spwanzibao = Instantiate(this.zibao,ThisTransform.position,Quaternion.identity) as GameObject;
-					Destroy(spwanzibao,2);
+					GameObject blast = Instantiate(this.zibao,ThisTransform.position,Quaternion.identity) as GameObject;
+					Destroy(blast,2);
 					Vector3 N_dis7=playerTransorm.position-ThisTransform.position;
 					N_dis7.y=0f;
 					if(N_dis7.magnitude<4){
@@ -295,8 +295,8 @@ public class ZibaozhizuAction : EnemyController {
 				
 				if(zibaoTime<=0){
 					zibaoTime = 100000;
-					GameObject zibaoa = Instantiate(this.zibaoyujing,ThisTransform.position,Quaternion.identity) as GameObject;
-					Destroy(zibaoa,0.43f);
+					GameObject warning = Instantiate(this.zibaoyujing,ThisTransform.position,Quaternion.identity) as GameObject;
+					Destroy(warning,0.43f);
 				}
 				// When the death animation ends, normal time and the player camera come back
 				// before pooling.
@@ -304,8 +304,8 @@ public class ZibaozhizuAction : EnemyController {
 				{
 					Time.timeScale = 1f;
 
-					GameObject thisEnemyController = GameObject.Find( "CameraPivot" );
-					thisEnemyController.GetComponent<FollowTransform>().targetTransform = this._player.ThisTransform;
+					GameObject cameraPivot = GameObject.Find( "CameraPivot" );
+					cameraPivot.GetComponent<FollowTransform>().targetTransform = this._player.ThisTransform;
 
 					ReturnToPool();
 				}
@@ -387,8 +387,8 @@ public class ZibaozhizuAction : EnemyController {
 				zibaoTime-=Time.deltaTime;
 				if(zibaoTime<=0){
 					zibaoTime = 10000;
-					GameObject spwanzibao = Instantiate(this.zibaoputong,ThisTransform.position,Quaternion.identity) as GameObject;
-					Destroy(spwanzibao,2);
+					GameObject blast = Instantiate(this.zibaoputong,ThisTransform.position,Quaternion.identity) as GameObject;
+					Destroy(blast,2);
 					Vector3 N_dis4=playerTransorm.position-ThisTransform.position;
 					N_dis4.y=0f;
 					if(N_dis4.magnitude<2){
