@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class zhaozehezi : MonoBehaviour {
 	private PlayerLogicManager pll;
-	float tt;
+	float exitDelay;
 	public GameObject jiashu;
 	public GameObject jiansueffect;
-	float aTOa = 1f;
+	float hurtTime = 1f;
 	bool slowed;
 	
 	void Update () {
@@ -14,14 +14,14 @@ public class zhaozehezi : MonoBehaviour {
 			pll = PlayerLogicManager.Instance();
 		}
 		
-		// tt is the delay after exit: 3 seconds, then the slow effect is removed.
-		if(tt>0){
-			tt-=Time.deltaTime;
+		// exitDelay counts down after exit: 3 seconds, then the slow effect is removed.
+		if(exitDelay>0){
+			exitDelay-=Time.deltaTime;
 		}
-		else if(tt<0){
+		else if(exitDelay<0){
 			if(jiansueffect){
 				Destroy(jiansueffect);
-				tt = 0;
+				exitDelay = 0;
 			}
 		}
 		
@@ -53,12 +53,12 @@ public class zhaozehezi : MonoBehaviour {
 	public void OnTriggerStay(Collider other){
 		if(other.gameObject.CompareTag("Player")){
 			// Deals 100 damage for each second spent inside.
-			aTOa -= Time.deltaTime;
-			if(aTOa< 0){
+			hurtTime -= Time.deltaTime;
+			if(hurtTime< 0){
 				if(pll){
 					pll.RegDamage(100,"haha");
 				}
-				aTOa=1;
+				hurtTime=1;
 				
 			}
 		}
@@ -67,7 +67,7 @@ public class zhaozehezi : MonoBehaviour {
 	public void OnTriggerEnter(Collider other){
 		if(other.gameObject.CompareTag("Player")){
 			// Entering again cancels a pending removal.
-			tt=0;
+			exitDelay=0;
 
 			if(!jiansueffect){
 				jiansueffect = GameObject.Instantiate(jiashu,pll.ThisTransform.position,Quaternion.identity) as GameObject;
@@ -81,7 +81,7 @@ public class zhaozehezi : MonoBehaviour {
 	
 	public void OnTriggerExit(Collider other){
 		if(other.gameObject.CompareTag("Player")){
-			tt=3f;
+			exitDelay=3f;
 		}
 	}
 	
