@@ -14,15 +14,14 @@ public class FenceManager : MonoBehaviour {
 	{
 		// Works once: the first player contact makes every enemy aggro, then removes the fence.
 		if(!enable) {return;}
-		PlayerLogicManager tem = other.gameObject.GetComponent<PlayerLogicManager>(); 
-		if(tem != null)
+		PlayerLogicManager player = other.gameObject.GetComponent<PlayerLogicManager>(); 
+		if(player != null)
 		{	
-			GameObject[] om = GameObject.FindGameObjectsWithTag("Enemy");
-			foreach(GameObject em in om)
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			foreach(GameObject enemy in enemies)
 			{
-				em.GetComponent<EnemyController>()._idleDistance = 1000;
+				enemy.GetComponent<EnemyController>()._idleDistance = 1000;
 			}
-			tem = null;
 			enable = false;
 			Destroy(father);
 		}
