@@ -25,7 +25,7 @@ public class ZibaozhizhuBomb : MonoBehaviour {
 	void OnDestroy(){
 		// The landing object spawns on any destroy, 0.3 below the bomb.
 		if(bombLuodi){
-			GameObject spwanbombLuodi = Instantiate(bombLuodi,transform.position + new Vector3(0,-0.3f,0),Quaternion.identity) as GameObject;
+			Instantiate(bombLuodi,transform.position + new Vector3(0,-0.3f,0),Quaternion.identity);
 		}
 	}
 }
